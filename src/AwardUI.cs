@@ -32,6 +32,8 @@ public class AwardUI : BasePanel
     private Button[] m_BoxButton;
 
     public bool is_RVFinish = false;
+    // Rewarded-video form number of the doubled draw (ShopUI uses 1 and 2).
+    const int NextWheel = 3;
 
     private void Awake()
     {

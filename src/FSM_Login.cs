@@ -37,6 +37,7 @@ public class FSM_Login : StateMachineBehaviour
 
     void AddGameManager()
     {
+        GameManager._Inst.Init();
     }
     void InitSound()
     {
@@ -83,7 +84,7 @@ public class FSM_Login : StateMachineBehaviour
 
     void CreateMainUI()
     {
-
+        UIPanelManager.Instance.PushPanel(UIPanelType.Main.ToString());
     }
     void OnLowMemory()
     {

@@ -43,8 +43,6 @@ public class GameMain : SignInstance<GameMain>
     /// <param name="state"></param>
     public void ChangeStates(GameStateType state)
     {
-        // Throws when nothing is subscribed to stateEvent, since the event is invoked with no null
-        // check.
         OnChangeStateCallBake(state);
         m_StateType = state;
         // The animator parameter StateType carries the enum value as an int, so enum order must
@@ -54,7 +52,7 @@ public class GameMain : SignInstance<GameMain>
 
     private void OnChangeStateCallBake(GameStateType state)
     {
-        stateEvent(state);
+        stateEvent?.Invoke(state);
     }
 
     public void PuchShop(string id)

@@ -94,7 +94,7 @@ public class MainUI : BasePanel
         Debug.Log(LanguageC.GetLanguageText("language_needed"));
         // Remaining experience is the difference, for example 120 needed and 45 held shows "75"
         // followed by the localized word.
-        t_disGrade.text = "" + (temp_HExp - temp_Exp) + " " + LanguageC.GetLanguageText("language_neede");
+        t_disGrade.text = "" + (temp_HExp - temp_Exp) + " " + LanguageC.GetLanguageText("language_needed");
         // The maximum is set before the value because a Slider clamps its value to the current
         // range, so the reverse order would cut the value to the old maximum.
         t_ExpSlider.maxValue = temp_HExp;

@@ -385,9 +385,8 @@ public class SceneManagers : SignInstance<SceneManagers>
     /// </summary>
     public bool isGoldCreate()
     {
-        // Checked before SceneGold is incremented, so with a cap of 10 an eleventh coin still
-        // spawns before this turns false.
-        if (SceneGold<= GoldMaxNumber)
+        // Checked before SceneGold is incremented, so at most GoldMaxNumber coins spawn.
+        if (SceneGold < GoldMaxNumber)
         {
             return true;
         }
