@@ -8,7 +8,6 @@ public class ResurgenceUI : BasePanel
 {
     /// <summary>Rewarded-video form number of the revive.</summary>
     const int ReviveForm = 4;
-    public CanvasGroup canvasGroup;
     public Button m_Revive;
     public Button m_Skip;
     public static Player playerBase;
@@ -16,7 +15,6 @@ public class ResurgenceUI : BasePanel
 
     private void Awake()
     {
-        canvasGroup = transform.GetComponent<CanvasGroup>();
         m_Revive.onClick.AddListener(Revive);
         m_Skip.onClick.AddListener(Skip);
     }
@@ -46,31 +44,5 @@ public class ResurgenceUI : BasePanel
                 playerBase.PlayerResurgence();
             }
         }
-    }
-
-    public override void OnEnter()
-    {
-        Debug.Log("进入" + this.GetType());
-        canvasGroup.alpha = 1;
-        canvasGroup.blocksRaycasts = true;
-    }
-
-    public override void OnExit()
-    {
-        Debug.Log("离开" + this.GetType());
-        canvasGroup.alpha = 0;
-        canvasGroup.blocksRaycasts = false;
-    }
-
-    public override void OnPause()
-    {
-        canvasGroup.blocksRaycasts = false;
-        Debug.Log("面板停止交互" + this.GetType());
-    }
-
-    public override void OnResume()
-    {
-        canvasGroup.blocksRaycasts = true;
-        Debug.Log("面板继续交互" + this.GetType());
     }
 }

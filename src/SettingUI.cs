@@ -6,13 +6,11 @@ using UnityEngine.UI;
 /// </summary>
 public class SettingUI : BasePanel
 {
-    public CanvasGroup canvasGroup;
     public Button m_Music;
     public Button m_Close;
 
     private void Awake()
     {
-        canvasGroup = transform.GetComponent<CanvasGroup>();
         m_Music.onClick.AddListener(Music);
         m_Close.onClick.AddListener(Close);
     }
@@ -30,31 +28,5 @@ public class SettingUI : BasePanel
     void Close()
     {
         UIPanelManager.Instance.PopPanel();
-    }
-
-    public override void OnEnter()
-    {
-        Debug.Log("进入" + this.GetType());
-        canvasGroup.alpha = 1;
-        canvasGroup.blocksRaycasts = true;
-    }
-
-    public override void OnExit()
-    {
-        Debug.Log("离开" + this.GetType());
-        canvasGroup.alpha = 0;
-        canvasGroup.blocksRaycasts = false;
-    }
-
-    public override void OnPause()
-    {
-        canvasGroup.blocksRaycasts = false;
-        Debug.Log("面板停止交互" + this.GetType());
-    }
-
-    public override void OnResume()
-    {
-        canvasGroup.blocksRaycasts = true;
-        Debug.Log("面板继续交互" + this.GetType());
     }
 }
