@@ -383,7 +383,6 @@ namespace UnityEngine
             if (!running) StartScene();
             Time.frameCount++;
             time += 1 / 60.0;
-            Time.time = (float)time;
             StartPass();
             for (acc += 1 / 60.0; acc >= 0.02 - 1e-9; acc -= 0.02)
             {
@@ -441,17 +440,14 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 1 / 60f;
         public static float fixedDeltaTime => 0.02f;
         public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1;
 
         internal static void Reset()
         {
-            time = frameCount = 0;
+            frameCount = 0;
             deltaTime = 1 / 60f;
-            timeScale = 1;
         }
     }
 

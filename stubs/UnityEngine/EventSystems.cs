@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public GameObject pointerEnter;
-        public Vector2 position;
     }
 
     public interface IEventSystemHandler { }

@@ -71,17 +71,10 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(P));
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => P.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static int GetInt(string key, int defaultValue) => P.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
-        public static string GetString(string key, string defaultValue = "") => P.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static string GetString(string key, string defaultValue) => P.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => P.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            P.Clear();
-            Save();
-        }
     }
 
     public enum SystemLanguage
@@ -95,9 +88,7 @@ namespace UnityEngine
     public static class Application
     {
         public delegate void LowMemoryCallback();
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LowMemoryCallback lowMemory;
-        public static event LogCallback logMessageReceived;
         public static bool runInBackground { get; set; }
         public static string dataPath => Directory.GetCurrentDirectory();
         public static string persistentDataPath => Path.Combine(Directory.GetCurrentDirectory(), "save");
@@ -119,8 +110,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Log(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
-
         internal static void Reset()
         {
             lowMemory = null;
@@ -128,20 +117,16 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     /// <summary>One line on stdout each; errors as "ERROR: ", exceptions as "EXCEPTION: Type: message".</summary>
     public static class Debug
     {
-        public static void Log(object message) => Write("", message?.ToString() ?? "Null", LogType.Log);
-        public static void LogWarning(object message) => Write("WARNING: ", message?.ToString() ?? "Null", LogType.Warning);
-        public static void LogError(object message) => Write("ERROR: ", message?.ToString() ?? "Null", LogType.Error);
-        public static void LogException(Exception exception) => Write("EXCEPTION: ", exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
+        public static void Log(object message) => Write("", message?.ToString() ?? "Null");
+        public static void LogError(object message) => Write("ERROR: ", message?.ToString() ?? "Null");
+        public static void LogException(Exception exception) => Write("EXCEPTION: ", exception.GetType().Name + ": " + exception.Message);
 
-        static void Write(string prefix, string message, LogType type, string stackTrace = "")
+        static void Write(string prefix, string message)
         {
             Console.WriteLine(prefix + message);
-            Application.Log(message, stackTrace ?? "", type);
         }
     }
 
@@ -154,7 +139,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public RenderTexture targetTexture;
         public float aspect => (float)Screen.width / Screen.height;
@@ -176,19 +160,18 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture2D : Object
     {
-        readonly int w, h, n;
+        readonly int w, h;
         readonly byte[] pixels;
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             w = width;
             h = height;
-            n = textureFormat == TextureFormat.RGBA32 ? 4 : 3;
-            pixels = new byte[w * h * n];
+            pixels = new byte[w * h * 3];
         }
 
         /// <summary>Nothing is drawn here: the pixels read are black.</summary>
@@ -198,9 +181,8 @@ namespace UnityEngine
             {
                 for (int x = destX; x < Math.Min(w, destX + (int)source.width); x++)
                 {
-                    int i = (y * w + x) * n;
+                    int i = (y * w + x) * 3;
                     Array.Clear(pixels, i, 3);
-                    if (n == 4) pixels[i + 3] = 255;
                 }
             }
         }
@@ -210,7 +192,7 @@ namespace UnityEngine
         public byte[] EncodeToPNG()
         {
             using var s = new MemoryStream();
-            new ImageWriter().WritePng(pixels, w, h, n == 4 ? ColorComponents.RedGreenBlueAlpha : ColorComponents.RedGreenBlue, s);
+            new ImageWriter().WritePng(pixels, w, h, ColorComponents.RedGreenBlue, s);
             return s.ToArray();
         }
     }
@@ -233,9 +215,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [field: NonSerialized] public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class AudioClip : Object
@@ -247,11 +228,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop, mute;
+        public bool loop;
         [NonSerialized] bool playing;
         public bool isPlaying => playing && enabled && gameObject.activeInHierarchy;
         public void Play() => playing = clip != null && enabled && gameObject.activeInHierarchy;
-        public void Stop() => playing = false;
     }
 
     /// <summary>Stand-in only: a state of an Animator's controller, selected when its int parameter equals value.</summary>

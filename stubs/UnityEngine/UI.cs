@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
@@ -15,8 +14,6 @@ namespace UnityEngine.Events
         UnityAction calls;
         internal readonly List<UnityAction> persistent = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls += call;
-        public void RemoveListener(UnityAction call) => calls -= call;
-        public void RemoveAllListeners() => calls = null;
         /// <summary>Stand-in only: a listener set in the inspector, copied by Instantiate with its target remapped.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
 
@@ -67,7 +64,6 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float m_Min, m_Max = 1, m_Value;
-        public float minValue { get => m_Min; set { m_Min = value; this.value = m_Value; } }
         public float maxValue { get => m_Max; set { m_Max = value; this.value = m_Value; } }
         public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_Min, m_Max); }
     }
