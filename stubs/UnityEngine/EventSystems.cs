@@ -104,7 +104,7 @@ namespace UnityEngine.EventSystems
             {
                 var hs = t.go.comps.OfType<T>().Where(h => Ok(h)).ToList();
                 if (hs.Count == 0) continue;
-                foreach (var h in hs.Where(h => Ok(h)))
+                foreach (var h in hs)
                 {
                     try
                     {

@@ -174,18 +174,8 @@ namespace UnityEngine
             pixels = new byte[w * h * 3];
         }
 
-        /// <summary>Nothing is drawn here: the pixels read are black.</summary>
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-            for (int y = destY; y < Math.Min(h, destY + (int)source.height); y++)
-            {
-                for (int x = destX; x < Math.Min(w, destX + (int)source.width); x++)
-                {
-                    int i = (y * w + x) * 3;
-                    Array.Clear(pixels, i, 3);
-                }
-            }
-        }
+        /// <summary>Nothing is drawn here: the pixels read stay black.</summary>
+        public void ReadPixels(Rect source, int destX, int destY) { }
 
         public void Apply() { }
 

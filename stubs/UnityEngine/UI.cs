@@ -33,7 +33,7 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool blocksRaycasts = true, interactable = true;
+        public bool blocksRaycasts = true;
     }
 }
 
@@ -75,12 +75,10 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!interactable || !enabled || !gameObject.activeInHierarchy) return;
-            for (var t = transform; t is object; t = t.parent)
+            if (interactable && enabled && gameObject.activeInHierarchy)
             {
-                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.interactable) return;
+                onClick.Invoke();
             }
-            onClick.Invoke();
         }
     }
 }
