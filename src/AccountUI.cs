@@ -90,8 +90,8 @@ public class AccountUI : BasePanel
 
     void Update()
     {
-        // The K key jumps straight from this panel to the award panel.
-        if (Input.GetKeyDown(KeyCode.K))
+        // The K key jumps straight from this panel to the award panel while it is shown.
+        if (Input.GetKeyDown(KeyCode.K) && canvasGroup.blocksRaycasts)
         {
             UIPanelManager.Instance.PopPanel();
             UIPanelManager.Instance.PushPanel(UIPanelType.Award.ToString());

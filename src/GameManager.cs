@@ -100,8 +100,7 @@ public class GameManager : SignInstance<GameManager>
     /// <param name="state"></param>
     private void EventChange(GameState state)
     {
-        // Throws when no listener is subscribed.
-        Actions(state);
+        Actions?.Invoke(state);
     }
     #endregion
 

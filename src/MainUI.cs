@@ -157,8 +157,8 @@ public class MainUI : BasePanel
         Destroy(rt);
         //获取这个字节。  
         byte[] bytes = screenShot.EncodeToPNG();
-        // Each capture overwrites the same PNG file under Application.dataPath.
-        string filename = Application.dataPath + "/ScreenShot.png";
+        // Each capture overwrites the same PNG file under Application.persistentDataPath.
+        string filename = Application.persistentDataPath + "/ScreenShot.png";
         System.IO.File.WriteAllBytes(filename, bytes);
         return screenShot;
     }

@@ -269,6 +269,7 @@ public class Player : PlayerBase
             CombatUI.Instance.EatGoldShow();
             //销毁金币
             PoolManager.InstanceGet.putPool(collision.gameObject);
+            SignInstance<SceneManagers>._Inst.SceneGold--;
             SELNOVIA.DataManager.Instance.taskeData.NowGoldSum++;
         }
     }
@@ -582,8 +583,6 @@ public class Player : PlayerBase
     /// <returns></returns>
     public static Vector2 GetVerticalDir(Vector2 _dir)
     {
-        // This gives absolute values only, so every result lies in the first quadrant. When |x|
-        // equals |y| it divides by zero and the components become infinite.
-        return new Vector2((float)Math.Sqrt(Math.Abs(_dir.y * _dir.y / (_dir.y * _dir.y - _dir.x * _dir.x))), Mathf.Sqrt(Math.Abs(_dir.x * _dir.x / (_dir.y * _dir.y - _dir.x * _dir.x))));
+        return new Vector2(-_dir.y, _dir.x).normalized;
     }
 }

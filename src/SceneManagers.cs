@@ -82,7 +82,7 @@ public class SceneManagers : SignInstance<SceneManagers>
     /// <summary>
     /// 场景金币
     /// </summary>
-    int SceneGold;
+    public int SceneGold;
 
     /// <summary>
     /// 战斗信息主界面
@@ -385,7 +385,7 @@ public class SceneManagers : SignInstance<SceneManagers>
     /// </summary>
     public bool isGoldCreate()
     {
-        // Checked before SceneGold is incremented, so at most GoldMaxNumber coins spawn.
+        // Checked before SceneGold is incremented, so at most GoldMaxNumber coins lie on the field.
         if (SceneGold < GoldMaxNumber)
         {
             return true;

@@ -66,6 +66,8 @@ public class JobTests
         Assert.Equal(10, Gold);
         Assert.Equal("10", Text("Combat/GoldNumber"));
         Assert.False(coin.gameObject.activeSelf);
+        s.Run("wait 3.05"); // the freed place lets a new coin spawn, and the car eats it too
+        Assert.Equal(20, Gold);
     }
 
     [Fact]
@@ -285,7 +287,7 @@ public class JobTests
     {
         using var s = new Session();
         MainUI.Instance.CaptureScreen(Camera.main, new Rect(0, 0, 64, 32));
-        var png = File.ReadAllBytes(Path.Combine(s.Dir, "ScreenShot.png"));
+        var png = File.ReadAllBytes(Path.Combine(s.Dir, "save", "ScreenShot.png"));
         Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, png[..8]);
         Assert.Equal(64, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
         Assert.Equal(32, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));

@@ -74,11 +74,13 @@ namespace SELNOVIA
             }
             if(GUILayout.Button("显示信息"))
             {
-                // GetTask may return null when no quest is accepted, which would throw on the
-                // taskID read.
+                // GetTask returns null when no quest is accepted.
                 Task mTask = mTaskManager.GetTask();
-                Debug.Log(mTask.taskID);
-                Debug.Log(mTask.taskName);
+                if (mTask != null)
+                {
+                    Debug.Log(mTask.taskID);
+                    Debug.Log(mTask.taskName);
+                }
             }
         }
     }

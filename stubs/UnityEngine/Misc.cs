@@ -90,7 +90,6 @@ namespace UnityEngine
         public delegate void LowMemoryCallback();
         public static event LowMemoryCallback lowMemory;
         public static bool runInBackground { get; set; }
-        public static string dataPath => Directory.GetCurrentDirectory();
         public static string persistentDataPath => Path.Combine(Directory.GetCurrentDirectory(), "save");
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 
